@@ -207,11 +207,12 @@ public class DrillMachineController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// cropDrillCount is read before it is incremented, so the bar lags one crop behind. With a
-	/// target of 10, the 11th crop is the one that completes the level.
+	/// Counts the crop first, so the Nth crop sown shows as N. With a target of 10, the 10th crop is
+	/// the one that completes the level.
 	/// </summary>
 	public virtual void DrillCropStatus()
 	{
+		cropDrillCount++;
 		CurrentFarmStatus = cropDrillCount;
 		MaxFarmStatus = gController.SelectedLevelInfo.MinCropsToDrill;
 		FarmStatus();
@@ -223,7 +224,6 @@ public class DrillMachineController : MonoBehaviour
 			gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
 			Invoke("DrillGameCompleted", 1f);
 		}
-		cropDrillCount++;
 	}
 
 	public virtual void DrillGameCompleted()

@@ -59,7 +59,7 @@ public class GPHelpController : MonoBehaviour
 	
 	public virtual void HelpMenuHide()
 	{
-		HelpMenu.SetActive(true);
+		HelpMenu.SetActive(false);
 		HelpBtn.SetActive(true);
 		CloseBtn.SetActive(false);
 	}

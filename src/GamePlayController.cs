@@ -164,6 +164,8 @@ int lockFrom;
 	
 	
 	public void SelectingVehicle(  int index ) {
+	// Ends the stop that getting out of the last vehicle started, so the one taken can drive.
+	CancelInvoke("Stoppingehicle");
 	VehiclesController.SelectCarAtIndex(index);
 	SelectingVehicleHelp(index);
 	}
@@ -275,8 +277,7 @@ int lockFrom;
 	 
 	
 	public void DisSelectingVehicle(  ) {
-		// Repeats every 0.1 s and nothing here cancels it, so reverse input keeps being sent until
-		// the object is disabled or destroyed.
+		// Repeats every 0.1 s until SelectingVehicle takes the next vehicle.
 		InvokeRepeating("Stoppingehicle",0.1f,0.1f);
 	}
 	
@@ -385,8 +386,6 @@ int lockFrom;
 		if(SelectedLevelInfo.dropWheatStorageHouse) {
 		 ObjectiveText.text = "Go and Drive Tractor Trolly";
 		 EnableMapPointWithIndex(6);
-		 // Hides marker 6 right after enabling it, because LastSelectedMapPoint now points to it.
-		 HideLastSelectedMapPoint();
 		 Debug.Log("Tractor Trallu Also") ;
 		}
 	
