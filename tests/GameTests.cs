@@ -66,6 +66,7 @@ public class GameTests
 		Do("type InputTextFullScreen Ann", "click MainMenu FullScreenNameController");
 		Assert.False(On("EnterNameFullScreen"));
 		Assert.Equal("Hello  Ann", Text("HelloNameText"));
+		Assert.Equal("Ann", PlayerPrefs.GetString("UserName"));
 		Do("type InputText Bob", "click MainMenu NameController");
 		Assert.Equal("Bob", PlayerPrefs.GetString("UserName"));
 		Load("MainMenu");
