@@ -273,7 +273,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Transform GetChild(int index) { return children[index]; }
