@@ -217,9 +217,9 @@ public class DrillMachineController : MonoBehaviour
 		MaxFarmStatus = gController.SelectedLevelInfo.MinCropsToDrill;
 		FarmStatus();
 		Debug.Log((("CropsCultivated " + CurrentFarmStatus) + " min crops to Cultivate " + MaxFarmStatus));
-		// Completion fires at the first crop where the count reaches the target. The one-second
+		// Completion fires once, at the crop where the count reaches the target. The one-second
 		// delay lets the message show before the complete screen.
-		if ((Convert.ToBoolean(CurrentFarmStatus < MaxFarmStatus) == false))
+		if ((Convert.ToBoolean(CurrentFarmStatus == MaxFarmStatus)))
 		{
 			gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
 			Invoke("DrillGameCompleted", 1f);

@@ -568,9 +568,7 @@ int lockFrom;
 		public void GameOver() {
 			GameOverController.SetActive(true);
 			
-			// Calls the completion routine, which also raises lockFrom and shows the completion
-			// screen.
-			Invoke("FinalGameComplete",1);
+			GameObject.Find("AdInitializer").SendMessage("ShowGameFaillScreenAddNonStatic");
 		
 		}
 		

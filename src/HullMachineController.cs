@@ -205,10 +205,11 @@ public class HullMachineController : MonoBehaviour
 				// The bar value is the truncated total from before this step's increment.
 				CurrentFarmStatus = (int) TimeSpendOnTractorizing;
 				MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
+				bool wasWithinMinHullTime = TimeSpendOnTractorizing <= gController.SelectedLevelInfo.MinHullTime;
 				TimeSpendOnTractorizing += num;
-				// Once the total passes MinHullTime, the completion invoke is scheduled again on
-				// every later cultivating step.
-				if ((Convert.ToBoolean(TimeSpendOnTractorizing <= gController.SelectedLevelInfo.MinHullTime) == false))
+				// The completion invoke is scheduled once, on the step where the total first passes
+				// MinHullTime.
+				if (wasWithinMinHullTime && (Convert.ToBoolean(TimeSpendOnTractorizing <= gController.SelectedLevelInfo.MinHullTime) == false))
 				{
 					gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
 					Invoke("HullGameCompleted", 1f);

@@ -67,8 +67,9 @@ public class PipeController : MonoBehaviour
 		if ((other.gameObject.CompareTag("tralliBody") == flag))
 		{
 			Particlup.SetActive(false);
-			// Leaving stops loading, but the progress bar stays visible with its background
-			// hidden.
+			// Leaving stops loading, and the particles still pending from entering, but the
+			// progress bar stays visible with its background hidden.
+			CancelInvoke("particlupShow");
 			CancelInvoke("LoadTralli");
 			TralliWheatStatusBg.SetActive(false);
 		}

@@ -50,7 +50,8 @@ public class markSection {
 	
 	/// <summary>
 	/// Returns this section's running index, to pass back as lastIndex next time; -1 starts a new
-	/// strip. Negative intensity adds nothing and returns -1.
+	/// strip. Negative intensity adds nothing and returns -1; a point closer than minDistance to
+	/// the last section adds nothing and returns lastIndex.
 	/// </summary>
 	public int AddSkidMark(Vector3 pos, Vector3 normal, float intensity, float width, int lastIndex){
 		if(intensity > 1) intensity = 1;
@@ -69,6 +70,7 @@ public class markSection {
 			// lastIndex counts sections ever added, so it wraps into the buffer the same way.
 			markSection lastMarkSection = skidmarks[lastIndex%maxMarks];
 			Vector3 dir = curMarkSection.pos - lastMarkSection.pos;
+			if(dir.magnitude < minDistance) return lastIndex;
 			
 			//calculate position , normal and tangent for corners
 			Vector3 curveNormal = Vector3.Cross(dir, normal).normalized;

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,6 +49,16 @@ public class GameTests
 	static float ScaleX(string path) { return Obj(path).transform.localScale.x; }
 
 	static string Objective() { return Text("ObjectiveText"); }
+
+	// How often the ad stand-in is asked for the game complete screen while the commands run.
+	static int CompleteScreens(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { Do(commands); } finally { Console.SetOut(console); }
+		return Regex.Matches(output.ToString(), "ad: game complete screen").Count;
+	}
 
 	[Fact]
 	public void FirstLaunchOpensTheNamePromptWithSoundOn()
@@ -160,7 +173,7 @@ public class GameTests
 		Assert.InRange(ScaleX("HullMachine/statusBar"), 0.2f, 0.9f);
 		Do("wait 2");
 		Assert.Equal("Congratulations . . . Level Upgraded ", Objective());
-		Do("wait 3");
+		Assert.Equal(1, CompleteScreens("wait 3", "click GamePlay PausedClick", "click GamePlay ResumedClick", "wait 3"));
 		Assert.True(On("GameCompleteController"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lockFrom"));
 	}
@@ -181,7 +194,7 @@ public class GameTests
 		Assert.Equal("Now Start Sowing Your Field", Objective());
 		Do("stay DrillMachine DrillCrop4");
 		Assert.Equal("Congratulations . . . Level Upgraded ", Objective());
-		Do("wait 3");
+		Assert.Equal(1, CompleteScreens("stay DrillMachine DrillCrop5", "wait 3"));
 		Assert.True(On("GameCompleteController"));
 	}
 
@@ -243,14 +256,22 @@ public class GameTests
 		Assert.True(On("HarvestMenu"));
 		Do("enter Pipe TralliBody", "wait 2", "exit Pipe TralliBody");
 		Assert.False(On("TralliWheatStatus"));
-		Do("click Threshor PipeClick", "enter Pipe TralliBody", "wait 2");
+		Do("click Threshor PipeClick", "enter Pipe TralliBody", "wait 0.2", "exit Pipe TralliBody", "wait 1");
+		Assert.False(On("Particlup"));
+		Assert.False(On("TralliWheatStatus"));
+		Do("enter Pipe TralliBody", "wait 2");
 		Assert.True(On("TralliWheatStatus"));
 		Assert.True(On("WheatStorePlace"));
 	}
 
 	[Fact]
-	public void HeavyUseEmptiesTheFuel()
+	public void GameOverAndHeavyUseShowTheirScreens()
 	{
+		Play(0);
+		Do("click GamePlay GameOver", "wait 2");
+		Assert.True(On("GameOverController"));
+		Assert.False(On("GameCompleteController"));
+		Assert.Equal(0, PlayerPrefs.GetInt("lockFrom"));
 		Play(0);
 		Do("click Fuel StartHeavyComsumption", "wait 10");
 		Assert.False(On("OutOfFuelController"));
