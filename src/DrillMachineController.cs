@@ -35,7 +35,6 @@ public class DrillMachineController : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		bool flag = true;
 		isDrillAttach = false;
 		isDrillDown = false;
 		drillAttachBtn.SetActive(false);
@@ -46,7 +45,7 @@ public class DrillMachineController : MonoBehaviour
 		gController.SelectedLevelInfo.EmptyCrops.SetActive(false);
 		// Only drilling levels show the empty crop spots and a yellow progress bar starting at
 		// zero width.
-		if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesDrill) == flag))
+		if (gController.SelectedLevelInfo.doesDrill)
 		{
 			gController.SelectedLevelInfo.EmptyCrops.SetActive(true);
 			statusBar.GetComponent<Image>().color = new Color(1f, 1f, 0f, 1f);
@@ -70,26 +69,25 @@ public class DrillMachineController : MonoBehaviour
 	
 	public virtual void OnTriggerStay(Collider other)
 	{
-		bool flag = true;
 		Debug.Log("OnTriggerStay");
 		// While the tractor's attacher stays inside the trigger and nothing is hitched, the attach
 		// button stays offered.
-		if ((Convert.ToBoolean(!isDrillAttach) && other.gameObject.CompareTag("TAttacher")))
+		if (!isDrillAttach && other.gameObject.CompareTag("TAttacher"))
 		{
-			drillAttachBtn.SetActive(flag);
-			close.SetActive(flag);
+			drillAttachBtn.SetActive(true);
+			close.SetActive(true);
 			open.SetActive(false);
-			if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesDrill) == flag))
+			if (gController.SelectedLevelInfo.doesDrill)
 			{
-				 statusControll.SetActive(flag);
+				 statusControll.SetActive(true);
 			}
 		}
 		// Crops only count while the drill is lowered. Destroying the collider stops the same crop
 		// from counting again on later frames.
-		if ((Convert.ToBoolean(other.gameObject.CompareTag("DrillCrop")) && Convert.ToBoolean(isDrillDown)))
+		if (other.gameObject.CompareTag("DrillCrop") && isDrillDown)
 		{
 			DrillCrops(other.gameObject);
-			other.transform.GetChild(0).gameObject.SetActive(flag);
+			other.transform.GetChild(0).gameObject.SetActive(true);
 			UnityEngine.Object.Destroy(other);
 		}
 	}
@@ -101,11 +99,10 @@ public class DrillMachineController : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		bool flag = true;
-		if ((Convert.ToBoolean(!isDrillAttach) && other.gameObject.CompareTag("TAttacher")))
+		if (!isDrillAttach && other.gameObject.CompareTag("TAttacher"))
 		{
 			drillAttachBtn.SetActive(false);
-			if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesDrill) == flag))
+			if (gController.SelectedLevelInfo.doesDrill)
 			{
 				statusControll.SetActive(false);
 			}
@@ -118,7 +115,7 @@ public class DrillMachineController : MonoBehaviour
 	/// </summary>
 	public virtual void DrillAttachBtnClick()
 	{
-		if (Convert.ToBoolean(!isDrillAttach))
+		if (!isDrillAttach)
 		{
 			isDrillAttach = true;
 			DrillMachine.transform.parent = DrillAttacher.transform;
@@ -153,7 +150,7 @@ public class DrillMachineController : MonoBehaviour
 		else
 		{
 			// Any running up or down clip is stopped, so it cannot move the drill after detaching.
-			if ((Convert.ToBoolean(DrillAttacher.animation.IsPlaying("DrillUpAnim")) || Convert.ToBoolean(DrillAttacher.animation.IsPlaying("DrillDownAnim"))))
+			if (DrillAttacher.animation.IsPlaying("DrillUpAnim") || DrillAttacher.animation.IsPlaying("DrillDownAnim"))
 			{
 				DrillAttacher.animation.Stop();
 			}
@@ -188,9 +185,9 @@ public class DrillMachineController : MonoBehaviour
 	/// </summary>
 	public virtual void DrillUpDownClick()
 	{
-		if (Convert.ToBoolean(!isDrillDown))
+		if (!isDrillDown)
 		{
-			if ((Convert.ToBoolean(!DrillAttacher.animation.IsPlaying("DrillDownAnim")) && Convert.ToBoolean(!DrillAttacher.animation.IsPlaying("DrillUpAnim"))))
+			if (!DrillAttacher.animation.IsPlaying("DrillDownAnim") && !DrillAttacher.animation.IsPlaying("DrillUpAnim"))
 			{
 				DrillAttacher.animation.Play("DrillDownAnim");
 				isDrillDown = true;
@@ -198,7 +195,7 @@ public class DrillMachineController : MonoBehaviour
 		}
 		else
 		{
-			if ((Convert.ToBoolean(!DrillAttacher.animation.IsPlaying("DrillDownAnim")) && Convert.ToBoolean(!DrillAttacher.animation.IsPlaying("DrillUpAnim"))))
+			if (!DrillAttacher.animation.IsPlaying("DrillDownAnim") && !DrillAttacher.animation.IsPlaying("DrillUpAnim"))
 			{
 				DrillAttacher.animation.Play("DrillUpAnim");
 				isDrillDown = false;
@@ -219,7 +216,7 @@ public class DrillMachineController : MonoBehaviour
 		Debug.Log((("CropsCultivated " + CurrentFarmStatus) + " min crops to Cultivate " + MaxFarmStatus));
 		// Completion fires once, at the crop where the count reaches the target. The one-second
 		// delay lets the message show before the complete screen.
-		if ((Convert.ToBoolean(CurrentFarmStatus == MaxFarmStatus)))
+		if (CurrentFarmStatus == MaxFarmStatus)
 		{
 			gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
 			Invoke("DrillGameCompleted", 1f);
@@ -238,14 +235,14 @@ public class DrillMachineController : MonoBehaviour
 	public virtual void FarmStatus()
 	{
 		Debug.Log((("CropsCultivated " + CurrentFarmStatus) + " MaxFarmStatus " + MaxFarmStatus));
-		if ((Convert.ToBoolean(CurrentFarmStatus > MaxFarmStatus) == false))
+		if (CurrentFarmStatus <= MaxFarmStatus)
 		{
 			float num = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar)
 			{
 				statusBar.transform.localScale = new Vector3(num, 1f, 1f);
 			}
-			if ((Convert.ToBoolean(CurrentFarmStatus < MaxFarmStatus) == false))
+			if (CurrentFarmStatus >= MaxFarmStatus)
 			{
 				statusBar.transform.localScale = new Vector3(1f, 1f, 1f);
 			}

@@ -35,7 +35,7 @@ public class FuelConsumption : MonoBehaviour
 	
 	public virtual void FuelComsumption()
 	{
-		if ((Convert.ToBoolean(Fuel <= 0) == false))
+		if (Fuel > 0)
 		{
 			Fuel -= 0.01f;
 		}
@@ -64,7 +64,7 @@ public class FuelConsumption : MonoBehaviour
 	
 	public virtual void HeavyFuelComsumption()
 	{
-		if ((Convert.ToBoolean(Fuel <= 0) == false))
+		if (Fuel > 0)
 		{
 			// Heavy use burns five times the normal rate.
 			Fuel -= 0.05f;

@@ -26,7 +26,7 @@ public class GPHelpController : MonoBehaviour
 	public virtual void HelpClick()
 	{
 		// Clicks are ignored while a show or hide animation is still playing.
-		if (Convert.ToBoolean(!HelpMenu.animation.isPlaying))
+		if (!HelpMenu.animation.isPlaying)
 		{
 			if (isHelpShow)
 			{

@@ -38,7 +38,6 @@ public class HullMachineController : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		bool flag = true;
 		int num = 0;
 		close.SetActive(false);
 		open.SetActive(false);
@@ -56,7 +55,7 @@ public class HullMachineController : MonoBehaviour
 			DestroyParticl.SetActive(false);
 		}
 		gController.SelectedLevelInfo.Field.SetActive(false);
-		if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesHull) == flag))
+		if (gController.SelectedLevelInfo.doesHull)
 		{
 			gController.SelectedLevelInfo.Field.SetActive(true);
 			gController.isTruckDriveModeEnabled = true;
@@ -69,19 +68,18 @@ public class HullMachineController : MonoBehaviour
 	
 	public virtual void OnTriggerStay(Collider other)
 	{
-		bool flag = true;
-		if ((Convert.ToBoolean(!isHullAttach) && other.gameObject.CompareTag("TAttacher")))
+		if (!isHullAttach && other.gameObject.CompareTag("TAttacher"))
 		{
-			hullAttachBtn.SetActive(flag);
-			close.SetActive(flag);
+			hullAttachBtn.SetActive(true);
+			close.SetActive(true);
 			open.SetActive(false);
-			if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesHull) == flag))
+			if (gController.SelectedLevelInfo.doesHull)
 			{
-				 statusBarControll.SetActive(flag);
+				 statusBarControll.SetActive(true);
 			}
 		}
 		// Moves the destroy particle onto whichever raw-material object is inside the trigger.
-		if ((Convert.ToBoolean(other.CompareTag("rawMaterial")) && DestroyParticl))
+		if (other.CompareTag("rawMaterial") && DestroyParticl)
 		{
 			DestroyParticl.transform.parent = other.gameObject.transform;
 		}
@@ -89,11 +87,10 @@ public class HullMachineController : MonoBehaviour
 	
 	public virtual void OnTriggerExit(Collider other)
 	{
-		bool flag = true;
-		if ((Convert.ToBoolean(!isHullAttach) && other.gameObject.CompareTag("TAttacher")))
+		if (!isHullAttach && other.gameObject.CompareTag("TAttacher"))
 		{
 			hullAttachBtn.SetActive(false);
-			if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesHull) == flag))
+			if (gController.SelectedLevelInfo.doesHull)
 			{
 				statusBarControll.SetActive(false);
 			}
@@ -102,7 +99,7 @@ public class HullMachineController : MonoBehaviour
 	
 	public virtual void HullAttachBtnClick()
 	{
-		if (Convert.ToBoolean(!isHullAttach))
+		if (!isHullAttach)
 		{
 			isHullAttach = true;
 			HullMachine.transform.parent = HullAttacher.transform;
@@ -139,7 +136,7 @@ public class HullMachineController : MonoBehaviour
 			isHullDown = false;
 			// The clip is stopped after the flags are cleared, before the implement is handed back
 			// to physics.
-			if ((Convert.ToBoolean(HullAttacher.animation.IsPlaying("HullUpAnim")) || Convert.ToBoolean(HullAttacher.animation.IsPlaying("HullDownAnim"))))
+			if (HullAttacher.animation.IsPlaying("HullUpAnim") || HullAttacher.animation.IsPlaying("HullDownAnim"))
 			{
 				HullAttacher.animation.Stop();
 			}
@@ -161,9 +158,9 @@ public class HullMachineController : MonoBehaviour
 
 	public virtual void HullUpDownClick()
 	{
-		if (Convert.ToBoolean(!isHullDown))
+		if (!isHullDown)
 		{
-			if ((Convert.ToBoolean(!HullAttacher.animation.IsPlaying("HullDownAnim")) && Convert.ToBoolean(!HullAttacher.animation.IsPlaying("HullUpAnim"))))
+			if (!HullAttacher.animation.IsPlaying("HullDownAnim") && !HullAttacher.animation.IsPlaying("HullUpAnim"))
 			{
 				HullAttacher.animation.Play("HullDownAnim");
 				// The plough counts as lowered only 0.8s after the down clip starts, so it does
@@ -173,7 +170,7 @@ public class HullMachineController : MonoBehaviour
 		}
 		else
 		{
-			if ((Convert.ToBoolean(!HullAttacher.animation.IsPlaying("HullDownAnim")) && Convert.ToBoolean(!HullAttacher.animation.IsPlaying("HullUpAnim"))))
+			if (!HullAttacher.animation.IsPlaying("HullDownAnim") && !HullAttacher.animation.IsPlaying("HullUpAnim"))
 			{
 				HullAttacher.animation.Play("HullUpAnim");
 				isHullDown = false;
@@ -192,15 +189,14 @@ public class HullMachineController : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		bool flag = true;
-		if ((Convert.ToBoolean(gController.SelectedLevelInfo.doesHull) == flag))
+		if (gController.SelectedLevelInfo.doesHull)
 		{
 			float num = gController.VehiclesController.getSelectedCar().GetForwardSpeed() * Time.deltaTime;
 			// Looks up the Cultivator tag every physics step. This assumes a tagged object with a
 			// Cultivate component exists.
 			GameObject gameObject = GameObject.FindGameObjectWithTag("Cultivator");
 			Cultivate cultivate = gameObject.GetComponent(typeof(Cultivate)) as Cultivate;
-			if ((Convert.ToBoolean(cultivate.isCultivating)))
+			if (cultivate.isCultivating)
 			{
 				// The bar value is the truncated total from before this step's increment.
 				CurrentFarmStatus = (int) TimeSpendOnTractorizing;
@@ -209,7 +205,7 @@ public class HullMachineController : MonoBehaviour
 				TimeSpendOnTractorizing += num;
 				// The completion invoke is scheduled once, on the step where the total first passes
 				// MinHullTime.
-				if (wasWithinMinHullTime && (Convert.ToBoolean(TimeSpendOnTractorizing <= gController.SelectedLevelInfo.MinHullTime) == false))
+				if (wasWithinMinHullTime && TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
 				{
 					gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
 					Invoke("HullGameCompleted", 1f);
@@ -229,14 +225,14 @@ public class HullMachineController : MonoBehaviour
 	/// </summary>
 	public virtual void FarmStatus()
 	{
-		if ((Convert.ToBoolean(CurrentFarmStatus > MaxFarmStatus) == false))
+		if (CurrentFarmStatus <= MaxFarmStatus)
 		{
 			float num = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar)
 			{
 				statusBar.transform.localScale = new Vector3(num, 1f, 1f);
 			}
-			if ((Convert.ToBoolean(CurrentFarmStatus < MaxFarmStatus) == false))
+			if (CurrentFarmStatus >= MaxFarmStatus)
 			{
 				statusBar.transform.localScale = new Vector3(1f, 1f, 1f);
 			}

@@ -87,7 +87,7 @@ public class MainMenuUI : MonoBehaviour
 	
 	public virtual void FullScreenNameController()
 	{
-		if ((Convert.ToBoolean(EnterNameFullScreen.activeSelf)))
+		if (EnterNameFullScreen.activeSelf)
 		{
 			EnterNameFullScreen.SetActive(false);
 		}
@@ -108,7 +108,7 @@ public class MainMenuUI : MonoBehaviour
 	
 	public virtual void PlayClick()
 	{
-		if ((Convert.ToBoolean(Setting.activeSelf)))
+		if (Setting.activeSelf)
 		{
 			Setting.SetActive(false);
 		}
@@ -121,7 +121,7 @@ public class MainMenuUI : MonoBehaviour
 	public virtual void SettingClick()
 	{
 		GameSounds.ButtonAudioSource.Play();
-		if ((Convert.ToBoolean(!Setting.activeSelf)))
+		if (!Setting.activeSelf)
 		{
 			Setting.SetActive(true);
 		}
@@ -137,7 +137,7 @@ public class MainMenuUI : MonoBehaviour
 	{
 		GameSounds.ButtonAudioSource.Play();
 		Debug.Log(("value " + soundToggle.isOn));
-		if ((Convert.ToBoolean(soundToggle.isOn)))
+		if (soundToggle.isOn)
 		{
 			aListener.enabled = true;
 			SOn.SetActive(true);

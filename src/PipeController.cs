@@ -49,12 +49,11 @@ public class PipeController : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool flag = true;
 		// The trolley is only loaded if it is under 100 units and the pipe is out, and particles
 		// start after half a second.
-		if (((other.gameObject.CompareTag("tralliBody") == flag) && Convert.ToBoolean(CurrentWheat >= 100) == false))
+		if (other.gameObject.CompareTag("tralliBody") && CurrentWheat < 100)
 		{
-			if ((Convert.ToBoolean(cropCutterController.isPipeOut)))
+			if (cropCutterController.isPipeOut)
 			{
 				Invoke("particlupShow", 0.5f);
 			}
@@ -63,8 +62,7 @@ public class PipeController : MonoBehaviour
 	
 	public virtual void OnTriggerExit(Collider other)
 	{
-		bool flag = true;
-		if ((other.gameObject.CompareTag("tralliBody") == flag))
+		if (other.gameObject.CompareTag("tralliBody"))
 		{
 			Particlup.SetActive(false);
 			// Leaving stops loading, and the particles still pending from entering, but the
@@ -83,20 +81,20 @@ public class PipeController : MonoBehaviour
 	public virtual void LoadTralli()
 	{
 		CurrentWheat += 1;
-		Debug.Log((("CurrentWheat " + CurrentWheat) + " WheatStorePlace " + Convert.ToBoolean(!cropCutterController.gController.WheatStorePlace.activeSelf)));
+		Debug.Log((("CurrentWheat " + CurrentWheat) + " WheatStorePlace " + !cropCutterController.gController.WheatStorePlace.activeSelf));
 		// Once more than 5 units are loaded, the store house is revealed one time, along with the
 		// objective for this level type.
-		if ((Convert.ToBoolean(CurrentWheat <= 5) == false))
+		if (CurrentWheat > 5)
 		{
-			if ((Convert.ToBoolean(!cropCutterController.gController.WheatStorePlace.activeSelf)))
+			if (!cropCutterController.gController.WheatStorePlace.activeSelf)
 			{
 				cropCutterController.gController.WheatStorePlace.SetActive(true);
-				if ((Convert.ToBoolean(cropCutterController.gController.SelectedLevelInfo.dropWheatStorageHouse)))
+				if (cropCutterController.gController.SelectedLevelInfo.dropWheatStorageHouse)
 				{
 					cropCutterController.gController.ObjectiveText.text = "Store Your Wheat Trolly in Wheat Store House ";
 					cropCutterController.gController.EnableMapPointWithIndex(8);
 				}
-				if ((Convert.ToBoolean(cropCutterController.gController.SelectedLevelInfo.cultivateAndStore)))
+				if (cropCutterController.gController.SelectedLevelInfo.cultivateAndStore)
 				{
 					cropCutterController.gController.ObjectiveText.text = "Store Your Wheat Trolly in Wheat Store House ";
 				}
@@ -108,7 +106,7 @@ public class PipeController : MonoBehaviour
 	public virtual void WheatStatus()
 	{
 		Debug.Log((("CurrentWheat " + CurrentWheat) + " totalWheat " + totalWheat));
-		if ((Convert.ToBoolean(CurrentWheat > totalWheat) == false))
+		if (CurrentWheat <= totalWheat)
 		{
 			// Fill fraction of totalWheat. For example, 30 of 150 gives 0.2, where opacity reaches
 			// full.
@@ -119,7 +117,7 @@ public class PipeController : MonoBehaviour
 				TralliWheatStatus.transform.localScale = new Vector3(num, 1f, 1f);
 				TralliWheat.SetActive(true);
 				float num3 = 1f;
-				if ((Convert.ToBoolean(num2 >= 0.2f) == false))
+				if (num2 < 0.2f)
 				{
 					// Below a 20% fill, the wheat fades in linearly. At 0.1 it is half
 					// transparent.
@@ -131,7 +129,7 @@ public class PipeController : MonoBehaviour
 				TralliWheat.transform.localScale = new Vector3(1f, num2, 0.7292127f);
 				Debug.Log((("Percentage " + num + " Transparency " + num3 + " value " + num2)));
 			}
-			if ((Convert.ToBoolean(CurrentWheat < totalWheat) == false))
+			if (CurrentWheat >= totalWheat)
 			{
 				TralliWheatStatus.transform.localScale = new Vector3(1f, 1f, 1f);
 				CancelInvoke("LoadTralli");

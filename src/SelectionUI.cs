@@ -64,7 +64,7 @@ public class SelectionUI : MonoBehaviour
 		{
 			if (i == LNo)
 			{
-				if ((Convert.ToBoolean(Levels[i].transform.GetChild(1).gameObject.activeSelf)))
+				if (Levels[i].transform.GetChild(1).gameObject.activeSelf)
 				{
 					UnityEngine.Debug.Log(("Level " + LNo + " Locked "));
 				}
