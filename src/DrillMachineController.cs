@@ -237,16 +237,16 @@ public class DrillMachineController : MonoBehaviour
 		Debug.Log((("CropsCultivated " + CurrentFarmStatus) + " MaxFarmStatus " + MaxFarmStatus));
 		if (CurrentFarmStatus <= MaxFarmStatus)
 		{
-			float num = CurrentFarmStatus / MaxFarmStatus;
+			float fill = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar)
 			{
-				statusBar.transform.localScale = new Vector3(num, 1f, 1f);
+				statusBar.transform.localScale = new Vector3(fill, 1f, 1f);
 			}
 			if (CurrentFarmStatus >= MaxFarmStatus)
 			{
 				statusBar.transform.localScale = new Vector3(1f, 1f, 1f);
 			}
-			Debug.Log((("percentage " + num)));
+			Debug.Log((("percentage " + fill)));
 		}
 	}
 	

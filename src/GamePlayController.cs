@@ -355,8 +355,8 @@ int lockFrom;
 		
 		// Starts at LastSelectedMapPoint's serialized value, so MapPoints needs at least that many
 		// entries before any marker was enabled.
-		if(MapPoints[ (int)LastSelectedMapPoint  ] != null)
-		MapPoints[ (int)LastSelectedMapPoint  ].SetActive(false);
+		if(MapPoints[ LastSelectedMapPoint  ] != null)
+		MapPoints[ LastSelectedMapPoint  ].SetActive(false);
 	
 	}
 	

@@ -38,7 +38,6 @@ public class HullMachineController : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		int num = 0;
 		close.SetActive(false);
 		open.SetActive(false);
 		isHullAttach = false;
@@ -59,7 +58,7 @@ public class HullMachineController : MonoBehaviour
 		{
 			gController.SelectedLevelInfo.Field.SetActive(true);
 			gController.isTruckDriveModeEnabled = true;
-			CurrentFarmStatus = num;
+			CurrentFarmStatus = 0;
 			MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
 			// CurrentFarmStatus is 0 here, so the bar starts empty.
 			statusBar.transform.localScale = new Vector3(CurrentFarmStatus, 1f, 1f);
@@ -191,18 +190,17 @@ public class HullMachineController : MonoBehaviour
 	{
 		if (gController.SelectedLevelInfo.doesHull)
 		{
-			float num = gController.VehiclesController.getSelectedCar().GetForwardSpeed() * Time.deltaTime;
+			float distance = gController.VehiclesController.getSelectedCar().GetForwardSpeed() * Time.deltaTime;
 			// Looks up the Cultivator tag every physics step. This assumes a tagged object with a
 			// Cultivate component exists.
-			GameObject gameObject = GameObject.FindGameObjectWithTag("Cultivator");
-			Cultivate cultivate = gameObject.GetComponent(typeof(Cultivate)) as Cultivate;
+			Cultivate cultivate = GameObject.FindGameObjectWithTag("Cultivator").GetComponent(typeof(Cultivate)) as Cultivate;
 			if (cultivate.isCultivating)
 			{
 				// The bar value is the truncated total from before this step's increment.
 				CurrentFarmStatus = (int) TimeSpendOnTractorizing;
 				MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
 				bool wasWithinMinHullTime = TimeSpendOnTractorizing <= gController.SelectedLevelInfo.MinHullTime;
-				TimeSpendOnTractorizing += num;
+				TimeSpendOnTractorizing += distance;
 				// The completion invoke is scheduled once, on the step where the total first passes
 				// MinHullTime.
 				if (wasWithinMinHullTime && TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
@@ -227,10 +225,10 @@ public class HullMachineController : MonoBehaviour
 	{
 		if (CurrentFarmStatus <= MaxFarmStatus)
 		{
-			float num = CurrentFarmStatus / MaxFarmStatus;
+			float fill = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar)
 			{
-				statusBar.transform.localScale = new Vector3(num, 1f, 1f);
+				statusBar.transform.localScale = new Vector3(fill, 1f, 1f);
 			}
 			if (CurrentFarmStatus >= MaxFarmStatus)
 			{

@@ -26,7 +26,7 @@ public class MainMenuUI : MonoBehaviour
 	{
 		loading.SetActive(false);
 		Setting.SetActive(false);
-		((Component) HelloNameText).active = false;
+		HelloNameText.active = false;
 		// The first launch is detected by a FirstTime value of 0. ResetAll writes 0 back to start
 		// over.
 		if ((PlayerPrefs.GetInt("FirstTime") == 0))
@@ -73,9 +73,8 @@ public class MainMenuUI : MonoBehaviour
 		}
 		else
 		{
-			string @string = PlayerPrefs.GetString("UserName");
-			((Component) HelloNameText).active = true;
-			HelloNameText.text = "Hello  " + @string;
+			HelloNameText.active = true;
+			HelloNameText.text = "Hello  " + PlayerPrefs.GetString("UserName");
 			NameField.SetActive(false);
 		}
 	}
@@ -91,7 +90,7 @@ public class MainMenuUI : MonoBehaviour
 		{
 			EnterNameFullScreen.SetActive(false);
 		}
-		((Component) HelloNameText).active = true;
+		HelloNameText.active = true;
 		HelloNameText.text = "Hello  " + InputTextFullScreen.text;
 		NameField.SetActive(false);
 		// Whatever text was typed is saved as the name, including empty text.
@@ -100,7 +99,7 @@ public class MainMenuUI : MonoBehaviour
 	
 	public virtual void NameController()
 	{
-		((Component) HelloNameText).active = true;
+		HelloNameText.active = true;
 		HelloNameText.text = "Hello  " + InputText.text;
 		NameField.SetActive(false);
 		PlayerPrefs.SetString("UserName", InputText.text);

@@ -110,24 +110,23 @@ public class PipeController : MonoBehaviour
 		{
 			// Fill fraction of totalWheat. For example, 30 of 150 gives 0.2, where opacity reaches
 			// full.
-			float num = CurrentWheat / totalWheat;
-			float num2 = num;
+			float fill = CurrentWheat / totalWheat;
 			if (TralliWheatStatus)
 			{
-				TralliWheatStatus.transform.localScale = new Vector3(num, 1f, 1f);
+				TralliWheatStatus.transform.localScale = new Vector3(fill, 1f, 1f);
 				TralliWheat.SetActive(true);
-				float num3 = 1f;
-				if (num2 < 0.2f)
+				float alpha = 1f;
+				if (fill < 0.2f)
 				{
 					// Below a 20% fill, the wheat fades in linearly. At 0.1 it is half
 					// transparent.
-					num3 = num2 * 5;
+					alpha = fill * 5;
 				}
-				TralliWheat.renderer.material.color = new Color(TralliWheat.renderer.material.color.r, TralliWheat.renderer.material.color.g, TralliWheat.renderer.material.color.b, num3);
+				TralliWheat.renderer.material.color = new Color(TralliWheat.renderer.material.color.r, TralliWheat.renderer.material.color.g, TralliWheat.renderer.material.color.b, alpha);
 				// The wheat mesh grows in height with the fill. Its depth stays at the fixed scale
 				// set in Start.
-				TralliWheat.transform.localScale = new Vector3(1f, num2, 0.7292127f);
-				Debug.Log((("Percentage " + num + " Transparency " + num3 + " value " + num2)));
+				TralliWheat.transform.localScale = new Vector3(1f, fill, 0.7292127f);
+				Debug.Log((("Percentage " + fill + " Transparency " + alpha + " value " + fill)));
 			}
 			if (CurrentWheat >= totalWheat)
 			{
