@@ -97,7 +97,7 @@ gController.TractorTralli.transform.rotation = TTralliPos.transform.rotation;
 		
 		
 		
-		Invoke("ANimalLoadAnimation", 0.1f);
+		Invoke("AnimalLoadAnimation", 0.1f);
 		
 		
 		
@@ -118,7 +118,7 @@ gController.TractorTralli.transform.rotation = TTralliPos.transform.rotation;
     
     }
     
-    public void  ANimalLoadAnimation ( ) {
+    public void  AnimalLoadAnimation ( ) {
     	
     	 gController.truckAnimals.SetActive(true); 
     	 

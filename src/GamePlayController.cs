@@ -165,7 +165,7 @@ int lockFrom;
 	
 	public void SelectingVehicle(  int index ) {
 	// Ends the stop that getting out of the last vehicle started, so the one taken can drive.
-	CancelInvoke("Stoppingehicle");
+	CancelInvoke("StoppingVehicle");
 	VehiclesController.SelectCarAtIndex(index);
 	SelectingVehicleHelp(index);
 	}
@@ -278,11 +278,11 @@ int lockFrom;
 	
 	public void DisSelectingVehicle(  ) {
 		// Repeats every 0.1 s until SelectingVehicle takes the next vehicle.
-		InvokeRepeating("Stoppingehicle",0.1f,0.1f);
+		InvokeRepeating("StoppingVehicle",0.1f,0.1f);
 	}
 	
 	
-	public void Stoppingehicle(  ) {
+	public void StoppingVehicle(  ) {
 		VehiclesController.SetVerticalInput(-10);
 	}
 	
